@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class start : MonoBehaviour
+{
+
+    public Button begin;
+    public Button exit;
+
+
+
+
+    private void Start(){
+    
+      
+
+
+}
+
+public void changeScene(){
+
+    SceneManager.LoadScene("intro");
+
+}
+
+
+public void cerrar(){
+
+    Application.Quit();
+}
+
+}
