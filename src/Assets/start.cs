@@ -12,6 +12,8 @@ public class start : MonoBehaviour
 
 
     private void Start(){
+        begin.onClick.AddListener(changeScene);
+        exit.onClick.AddListener(cerrar);
     
       
 
