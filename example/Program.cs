@@ -69,13 +69,13 @@ public static class Program
 
     static void Intro()
     {
+        Add<DialogueTrigger>("trigger").dialogue = new Dialogue { sentences = new[] { "-Good evening, dear.", "-Dinner is ready.", "-Well, don't let your food spoil.", "-You look tired.", "..." } };
         var dialogue = Add<DialogueManager>("dialogue");
         dialogue.panels = Add<Image>("panels").gameObject;
         dialogue.nameText = Add<Text>("line", dialogue.panels.transform);
         dialogue.character = Add<Animator>("character");
         dialogue.pantallaNegra = Add<Animator>("screen");
         dialogue.siguientepregunta = Add<AudioSource>("next");
-        Add<DialogueTrigger>("trigger").dialogue = new Dialogue { sentences = new[] { "-Good evening, dear.", "-Dinner is ready.", "-Well, don't let your food spoil.", "-You look tired.", "..." } };
     }
 
     static void Dead()

@@ -129,9 +129,10 @@ public class GameTests
     [Fact]
     public void LookTurnsCameraAndBodyWithinTheClamps()
     {
-        var o = Play(0, Dead + "look 0 5\nlook 5 0\nlook 0 -30");
-        Assert.Equal("camera rotation: 350 0\n", o[^3]);
-        Assert.Equal("body rotation: 0 10\n", o[^2]);
-        Assert.Equal("camera rotation: 40 0\n", o[^1]);
+        var o = Play(0, Dead + "look 0 5\nlook 5 0\nlook 0 -30\nlook 20 -30");
+        Assert.Equal("camera rotation: 350 0\n", o[^4]);
+        Assert.Equal("body rotation: 0 10\n", o[^3]);
+        Assert.Equal("camera rotation: 40 0\n", o[^2]);
+        Assert.Equal("camera rotation: 40 140\n", o[^1]);
     }
 }

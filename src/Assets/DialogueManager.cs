@@ -25,8 +25,8 @@ public class DialogueManager : MonoBehaviour
 
     public bool istriggered=true;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called before any Start
+    void Awake()
     {
         sentences = new Queue<string>();
 

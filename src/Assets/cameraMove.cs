@@ -70,7 +70,7 @@ public class cameraMove : MonoBehaviour
         
     }
         
-        else if(yAxisClamp > 40.0f){
+        if(yAxisClamp > 40.0f){
                 
                 yAxisClamp = 40.0f;
                 mouseX = 0.0f;
