@@ -63,7 +63,6 @@ public class Component : Object
     public GameObject gameObject;
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
-    public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
 public class Transform : Component

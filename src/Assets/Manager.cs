@@ -70,20 +70,14 @@ public class Manager : MonoBehaviour
         Cursor.lockState = CursorLockMode.None;
         Cursor.visible=true;
 
-        Button tsk = yesButton.GetComponent<Button>();
-        Button btn = noButton.GetComponent<Button>();
+        yesButton.onClick.AddListener(YesOnClick);
+        noButton.onClick.AddListener(NoOnClick);
+        killButton.onClick.AddListener(kill);
 
-        Button btk = killButton.GetComponent<Button>();
-        Button bt = forgiveButton.GetComponent<Button>();
-
-        tsk.onClick.AddListener(YesOnClick);
-        btn.onClick.AddListener(NoOnClick);
-        btk.onClick.AddListener(kill);
-
-        bt.onClick.AddListener(forgive);
+        forgiveButton.onClick.AddListener(forgive);
     
     if(sinResponder == null || sinResponder.Count == 0){
-        sinResponder = questions.ToList<Question>();
+        sinResponder = questions.ToList();
         
     
     }
@@ -126,9 +120,7 @@ trigger=false;
 
     private void SetPregunta(){
 
-      int randomquestions = i + 1;
-
-       pregunta = sinResponder[randomquestions];
+       pregunta = sinResponder[i + 1];
 
 
 
@@ -163,7 +155,7 @@ trigger=false;
     if(pregunta.fact == index3 || pregunta.fact==index13){
 
         
-         Debug.Log(""+randomizer );
+         Debug.Log(randomizer);
 
          if(randomizer==1){
 
@@ -309,7 +301,7 @@ while(amount>0){
       
 
             count -= Time.deltaTime;
-            txtcontador.text =""+count.ToString("F0");
+            txtcontador.text =count.ToString("F0");
 
      
 
