@@ -12,6 +12,4 @@ public class Dialogue
  
 
 
-    public Dialogue() {
-                    }
 }

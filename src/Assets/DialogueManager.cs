@@ -103,7 +103,6 @@ public class DialogueManager : MonoBehaviour
 
  IEnumerator TypeSentence(string sentence)
     {
-        nameText.text = "";
         nameText.text = sentence;
         yield return null;
     }
